@@ -408,7 +408,7 @@ public class UI : MonoBehaviour {
         ShowPanel(quest.GetComponent<UIPanel>());
     }
 
-    public void Message(string title, string text, Action handler) {
+    public void Message(string title, string text, Action handler = null) {
         message.text.text = text;
         message.title.text = title;
         message.prev = currentPanel;

@@ -60,6 +60,7 @@ public class UIFinish : MonoBehaviour {
         best.shadow = GSRideController.instance.distanceShadow;
         best.character = GSApp.Character;
         best.bike = GSApp.Bike;
+        GSApp.UserProfile.AddScore(best, GSRideController.instance.distanceClear);
 
         if (ProductInfo.Instance.IsShowAd) {
         	rank.text = Localizator.Get (LocalizatorStrings.Finish);
@@ -150,6 +151,7 @@ public class UIFinish : MonoBehaviour {
         }
         cup.spriteName = "cup_no";
         yield return StartCoroutine(animateState());
+        yield return StartCoroutine(animateStars());
 
         yield return StartCoroutine(animateTextValue(time, GSRideController.instance.distanceTime, "{0:#,##0.00}", 1f));
         // The points label shows the level's best time, not the points earned.

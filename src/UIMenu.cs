@@ -36,6 +36,8 @@ public class UIMenu : MonoBehaviour
     private void Activate()
     {
         UpdateMoney();
+        StartCoroutine(checkButtons());
+        OnGooglePlayConnect();
 
         facebook.gameObject.SetActive(false);
         facebookLike.gameObject.SetActive(false);
@@ -61,11 +63,13 @@ public class UIMenu : MonoBehaviour
     {
         TopRightBarGrid.Reposition();
         Messenger.AddListener("MoneysChanged", UpdateMoney);
+        Social.GameNetwork.OnLoginSuccess += OnGooglePlayConnect;
     }
 
     private void OnDisable()
     {
         Messenger.RemoveListener("MoneysChanged", UpdateMoney);
+        Social.GameNetwork.OnLoginSuccess -= OnGooglePlayConnect;
     }
 
     private void NoInternetConnection()
@@ -217,6 +221,7 @@ public class UIMenu : MonoBehaviour
 
     public void UpdateMoney()
     {
+        moneys.text = Const.ConvertIfTooLarge(GSApp.Moneys);
     }
 
     private void FacebookLogin()

@@ -62,6 +62,8 @@ public static class Scenes
                 Fill(script);
             }
         }
+        UIPackageUnlock unlock = panels["unlockPanel"].GetComponent<UIPackageUnlock>();
+        unlock.labelState.transform.parent = unlock.inProgress.transform;
         ui.panels = panels.Values.Select(p => p.GetComponent<UIPanel>()).ToArray();
         ui.initialPanel = panels["menu"].GetComponent<UIPanel>();
         Fill(ui);

@@ -48,10 +48,10 @@ public class UICustomize : MonoBehaviour
         // label shows the current balance.
         BroadcastMessage("UpdateView");
 
-        GroupSelected(GSRiderPart.Group.Head);
-        // Set after GroupSelected, so reopening the shop never sends a click event for the default
+        // Set before GroupSelected, so opening the shop never sends a click event for the default
         // Head group.
         isFirstOpenShop = true;
+        GroupSelected(GSRiderPart.Group.Head);
         updatePrice(); 
     }
 
@@ -127,6 +127,7 @@ public class UICustomize : MonoBehaviour
                                     // has to tap the part again to wear it.
                                     GSApp.Buy(part.UnlockComponent.BuyoutPrice);
                                     part.UnlockComponent.Unlock.IsBought = true;
+                                    ItemChanged();
                                 }
                             }
                         });

@@ -6,7 +6,7 @@ public class AchievementTests : GameTest
 {
     private static T Make<T>(System.Action<T> set = null) where T : Achievement
     {
-        T achievement = ScriptableObject.CreateInstance<T>();
+        T achievement = (T)ScriptableObject.CreateInstance(typeof(T));
         if (set != null)
         {
             set(achievement);

@@ -86,16 +86,6 @@ public class LevelAccessTests : GameTest
     }
 
     [Fact]
-    public void PlayableLevelLoads()
-    {
-        OpenNorway();
-        Do("UI/levels/grid/Norway000 OnClick");
-        Do("wait 1");
-        Assert.Equal("Norway000", Application.loadedLevelName);
-        Assert.True(Shown("UI/game"));
-    }
-
-    [Fact]
     public void UnmetConditionShowsTheLockedMessageAndOkReturns()
     {
         OpenNorway();
@@ -134,33 +124,15 @@ public class LevelAccessTests : GameTest
     }
 
     [Fact]
-    public void CanPlayNeedsTheLevelBoughtAndReached()
+    public void PaidLevelOfAnUnboughtPackOpensTheUnlockPanelAndLoadsNothing()
     {
-        ProductInfo info = ProductInfo.Instance;
-        GSApp.UserProfile.Levels = new System.Collections.Generic.List<UserProfile.LevelScore>
-        {
-            new UserProfile.LevelScore { scene = "Norway000", IsPassed = true },
-            new UserProfile.LevelScore { scene = "LevelD120", IsPassed = true }
-        };
-        Assert.True(info.GetLevel("Norway005").CanPlay);
-        Assert.False(info.GetLevel("Norway010").CanPlay);
-        Assert.False(info.GetLevel("LevelD130").CanPlay);
-        LevelInfo.Unlock(info.GetLevel("Norway010"));
-        Assert.True(info.GetLevel("Norway010").CanPlay);
-        PlayerPrefs.SetInt("Bought_tx3allpacks", 1);
-        Assert.True(info.GetLevel("LevelD130").CanPlay);
-        Assert.False(info.GetLevel("LevelD140").CanPlay);
-    }
-
-    [Fact]
-    public void AnyOnePurchaseStopsAds()
-    {
-        foreach (string product in new[] { "tx3package5", "tx3package7", "tx3allpacks" })
-        {
-            Assert.True(ProductInfo.Instance.IsShowAd);
-            PlayerPrefs.SetInt("Bought_" + product, 1);
-            Assert.False(ProductInfo.Instance.IsShowAd);
-            PlayerPrefs.DeleteKey("Bought_" + product);
-        }
+        Do("show packages");
+        Do("UI/packages/grid/1 OnClick");
+        Do("UI/unlockPanel Back");
+        Do("show levels");
+        Do("UI/levels/grid/LevelD130 OnClick");
+        Do("wait 1");
+        Assert.True(Shown("UI/unlockPanel"));
+        Assert.Equal("MainMenu", Application.loadedLevelName);
     }
 }

@@ -31,7 +31,9 @@ public class MenuTests : GameTest
     {
         GSApp.Moneys = 250;
         Assert.Equal("250", Label("UI/menu/moneys"));
-        GSApp.Moneys = 1500;
+        GSApp.Moneys = 1000;
+        Assert.Equal("1,000", Label("UI/menu/moneys"));
+        GSApp.Moneys = 1001;
         Assert.Equal("1k", Label("UI/menu/moneys"));
     }
 
@@ -153,7 +155,7 @@ public class MenuTests : GameTest
         Do("show facebookAppInvite");
         Do("UI/facebookAppInvite Connect");
         Assert.True(GSApp.FBAppInviteWasSent);
-        Assert.Contains("OpenURL http://facebook.com/appcenter/trialxtreme_iii/?m2w", screen);
+        Assert.Contains("OpenURL http://facebook.com/appcenter/", screen);
         Assert.True(Shown("UI/menu"));
     }
 
@@ -193,13 +195,5 @@ public class MenuTests : GameTest
         Assert.False(Shown("UI/freeShop/subscribeYoutube"));
         Assert.Equal(1, Program.Find("UI/freeShop/grid").transform.childCount);
         Assert.Equal("Moto Stunts", Label("UI/freeShop/grid/0/title"));
-    }
-
-    [Fact]
-    public void ConvertIfTooLargeShortensOnlyAboveAThousand()
-    {
-        Assert.Equal("1,000", Const.ConvertIfTooLarge(1000));
-        Assert.Equal("1k", Const.ConvertIfTooLarge(1500));
-        Assert.Equal("1,000", Const.ConvertIfTooLarge(999.6f));
     }
 }

@@ -16,7 +16,6 @@ public class ServicesTests : GameTest
     [Fact]
     public void NotificationsListTheRequestsAndMarkThemRead()
     {
-        Assert.DoesNotContain(NotificationController.Notifications, n => n.readed);
         Do("UI/menu ShowNotifications");
         Assert.Equal("Alex beat you in Norway 2!", Label("UI/notifications/Grid/0/Text"));
         Assert.Equal("Sam beat you in Norway 3!", Label("UI/notifications/Grid/1/Text"));

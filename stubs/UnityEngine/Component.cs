@@ -27,11 +27,7 @@ public class Component : Object
 
     public T GetComponent<T>() => gameObject.GetComponent<T>();
 
-    public Component GetComponent(Type type) => gameObject.GetComponent(type);
-
     public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-
-    public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
 
     public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
 
@@ -40,8 +36,6 @@ public class Component : Object
     public void SendMessage(string methodName, object value) => gameObject.SendMessage(methodName, value);
 
     public void SendMessage(string methodName, SendMessageOptions options) => gameObject.SendMessage(methodName, options);
-
-    public void SendMessage(string methodName, object value, SendMessageOptions options) => gameObject.SendMessage(methodName, value, options);
 
     public void BroadcastMessage(string methodName) => gameObject.BroadcastMessage(methodName);
 

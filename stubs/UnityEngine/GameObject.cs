@@ -63,8 +63,6 @@ public sealed class GameObject : Object
 
     public T[] GetComponents<T>() => components.FindAll(c => c is T).ConvertAll(c => (T)(object)c).ToArray();
 
-    public T GetComponentInChildren<T>() => GetComponentsInChildren<T>() is { Length: > 0 } all ? all[0] : default;
-
     public T[] GetComponentsInChildren<T>(bool includeInactive = false)
     {
         if (!includeInactive && !activeInHierarchy)
@@ -100,8 +98,6 @@ public sealed class GameObject : Object
     public void SendMessage(string methodName, object value) => Send(methodName, value, true, SendMessageOptions.RequireReceiver, false);
 
     public void SendMessage(string methodName, SendMessageOptions options) => Send(methodName, null, false, options, false);
-
-    public void SendMessage(string methodName, object value, SendMessageOptions options) => Send(methodName, value, true, options, false);
 
     public void BroadcastMessage(string methodName) => Send(methodName, null, false, SendMessageOptions.RequireReceiver, true);
 

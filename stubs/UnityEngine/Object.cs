@@ -27,8 +27,6 @@ public class Object
         go.transform.root.gameObject.kept = true;
     }
 
-    public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-
     public static Object Instantiate(Object original)
     {
         if (original is not GameObject && original is not Component)
@@ -127,8 +125,6 @@ public class Object
 public class ScriptableObject : Object
 {
     public static ScriptableObject CreateInstance(Type type) => (ScriptableObject)Activator.CreateInstance(type, true);
-
-    public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
 }
 
 [AttributeUsage(AttributeTargets.Field)]

@@ -120,8 +120,6 @@ public class Texture2D : Texture
         }
         return true;
     }
-
-    public byte[] EncodeToPNG() => data;
 }
 
 public static class Screen

@@ -20,8 +20,6 @@ public static class Resources
 
     public static Object Load(string path) => Load(path, typeof(Object));
 
-    public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
-
     public static Object Load(string path, Type type)
     {
         if (cache.TryGetValue((path, type), out Object asset))

@@ -11,7 +11,6 @@ public class WWW
     static readonly HttpClient client = new();
     readonly Task<byte[]> task;
     readonly byte[] data = new byte[0];
-    readonly string fileError;
 
     public WWW(string url)
     {
@@ -23,13 +22,9 @@ public class WWW
         string path = url.StartsWith("file://") ? url.Substring(7) : url;
         if (File.Exists(path))
             data = File.ReadAllBytes(path);
-        else
-            fileError = "Couldn't open file " + path;
     }
 
     public bool isDone => task == null || task.IsCompleted;
-
-    public string error => task == null ? fileError : task.IsFaulted || task.IsCanceled ? task.Exception?.InnerException?.Message ?? "Request canceled" : null;
 
     public byte[] bytes => task != null && task.IsCompletedSuccessfully ? task.Result : data;
 

@@ -152,13 +152,14 @@ public static class Program
     }
 
     /// <summary>
-    /// A label's text, a sprite's name, a texture, a button, or a plain marker (such as a lock) shown.
+    /// A label's text, a sprite's name, a texture, a checkbox, a button, or a plain marker (such as a lock) shown.
     /// </summary>
     private static string Describe(Transform item)
     {
         UILabel label = item.GetComponent<UILabel>();
         UISlicedSprite sprite = item.GetComponent<UISlicedSprite>();
         UITexture texture = item.GetComponent<UITexture>();
+        UICheckbox checkbox = item.GetComponent<UICheckbox>();
         if (label)
         {
             return label.text.Length > 0 ? "\"" + label.text.Replace("\n", "\\n") + "\"" : null;
@@ -170,6 +171,10 @@ public static class Program
         if (texture)
         {
             return "texture" + (texture.mainTexture ? " " + texture.mainTexture.name : string.Empty);
+        }
+        if (checkbox)
+        {
+            return checkbox.isChecked ? "checked" : "unchecked";
         }
         if (item.GetComponent<UIButton>())
         {

@@ -12,6 +12,16 @@ public class UIOptions : MonoBehaviour
     {
         // Logout is offered only while a social session exists.
         facebookLogout.gameObject.SetActive(Social.IsLoggedIn);
+        music.isChecked = UserPrefs.Get(UserPrefs.Options.Music);
+        effects.isChecked = UserPrefs.Get(UserPrefs.Options.Effects);
+        accel.isChecked = UserPrefs.Get(UserPrefs.Options.Accelerometer);
+    }
+
+    private void OnClose()
+    {
+        UserPrefs.Set(UserPrefs.Options.Music, music.isChecked);
+        UserPrefs.Set(UserPrefs.Options.Effects, effects.isChecked);
+        UserPrefs.Set(UserPrefs.Options.Accelerometer, accel.isChecked);
     }
 
     public void ClearAllData()

@@ -18,6 +18,14 @@ public abstract class GameTest : IDisposable
     {
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
         Environment.SetEnvironmentVariable("SKILLZ_DIFFICULTY", null);
+        Launch();
+    }
+
+    /// <summary>
+    /// Starts the game as a new run of the program does, on the data kept so far.
+    /// </summary>
+    protected void Launch()
+    {
         Host.Reset();
         Reset(typeof(UI), "instance", null);
         Reset(typeof(UI), "currentLevel", null);

@@ -115,6 +115,29 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void OptionsCheckboxesKeepMusicOffAfterARestartWhileEffectsPlay()
+    {
+        Do("show options");
+        Assert.Contains("music: checked", screen);
+        Assert.Contains("effects: checked", screen);
+        Assert.Contains("accel: checked", screen);
+        Do("UI/options/music OnClick");
+        Do("show menu");
+        Do("quit");
+        Launch();
+        Do("show options");
+        Assert.Contains("music: unchecked", screen);
+        Assert.Contains("effects: checked", screen);
+        Do("show packages");
+        Do("UI/packages/grid/0 OnClick");
+        Do("UI/levels/grid/Norway000 OnClick");
+        Do("wait 0.5");
+        Do("Bike OnCollisionEnter");
+        Assert.False(GameObject.Find("Music").GetComponent<AudioSource>().isPlaying);
+        Assert.NotNull(GameObject.Find("One shot audio"));
+    }
+
+    [Fact]
     public void OptionsFacebookLogoutLogsOutAndHidesItsButton()
     {
         Do("UI/menu FacebookLogin");

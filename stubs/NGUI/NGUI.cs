@@ -47,6 +47,12 @@ public class UIButton : MonoBehaviour
 
 public class UICheckbox : MonoBehaviour
 {
+    public bool isChecked = true;
+
+    void OnClick()
+    {
+        isChecked = !isChecked;
+    }
 }
 
 public class UIGrid : MonoBehaviour

@@ -82,6 +82,7 @@ public static class Scenes
         {
             new GameObject("Bonus" + (i + 1)).AddComponent<GSBonus>().Position = positions[i];
         }
+        new GameObject("Checkpoint").AddComponent<GSCheckpoint>();
         new GameObject("FinishPoint").AddComponent<GSFinishPoint>();
     }
 

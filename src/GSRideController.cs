@@ -9,7 +9,7 @@ public class GSRideController : MonoBehaviour
     public static object checkpointData;
     /// <summary>
     /// Set for a reload of the same level; with checkpoint data the ride time then goes on from
-    /// restartDistanceTime.
+    /// restartDistanceTime, and the ride is no longer clear.
     /// </summary>
     public static bool restart;
     public static float restartDistanceTime;
@@ -46,6 +46,7 @@ public class GSRideController : MonoBehaviour
         if (restart && checkpointData != null)
         {
             distanceTime = restartDistanceTime;
+            distanceClear = false;
         }
         restart = false;
         Messenger<GSRideController>.Invoke("ControllerStarted", this);

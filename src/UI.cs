@@ -531,7 +531,7 @@ public class UI : MonoBehaviour {
     }
 
     public void CheckLevel(LevelInfo info) {
-        CheckLevel(info, () => LoadLevel(info, true));
+        CheckLevel(info, () => { info.OpponentScore = null; LoadLevel(info, true); });
     }
 
     public void UnlockPackage(PackageInfo pack) {

@@ -75,10 +75,8 @@ public class RideTests : GameTest
     [InlineData(0f, "Dead heat!", 0)]
     public void DuelFinishTellsTheResultAndCountsAWin(float lead, string rank, int won)
     {
-        LevelInfo level = ProductInfo.Instance.GetLevel("Norway000");
-        level.OpponentScore = new ScoreInfo { userId = "x" };
         Play();
-        level.OpponentScore.time = Ride.distanceTime + lead;
+        UI.CurrentLevel.OpponentScore = new ScoreInfo { userId = "x", time = Ride.distanceTime + lead };
         Finish();
         Assert.Equal(rank, Label("UI/finish/rank"));
         Assert.Equal(won, GSApp.DuelsWon);
@@ -99,27 +97,61 @@ public class RideTests : GameTest
     }
 
     [Fact]
-    public void CrashRestartGoesOnFromTheCheckpointTimeAndStartOverFromZero()
+    public void ADuelEndsWhenItsLevelIsStartedAgainFromTheList()
+    {
+        Do("UI/menu ShowNotifications");
+        Do("UI/notifications/Grid/0 Fight");
+        Do("wait 0.5");
+        Do("show pause");
+        Do("UI/pause Exit");
+        Do("wait 0.5");
+        Play();
+        Finish();
+        Do("UI/finish Next");
+        Do("wait 0.5");
+        Assert.Equal("Norway005", Application.loadedLevelName);
+        Assert.False(GSApp.isPlayingAgainstShadow);
+        Finish();
+        Assert.Equal("Finish!", Label("UI/finish/rank"));
+    }
+
+    [Fact]
+    public void CrashRestartGoesOnFromTheCheckpointUncleanAndStartOverFromZero()
     {
         Play();
-        GSRideController.checkpointData = new object();
-        GSRideController.restartDistanceTime = 5f;
+        Finish();
+        float best = Ride.distanceTime;
+        Do("UI/finish Restart");
+        Do("wait 2");
+        Do("Checkpoint OnTriggerEnter");
+        float checkpoint = Ride.distanceTime;
         Do("Bike OnCollisionEnter");
         Do("UI/fail Restart");
         Do("wait 0.5");
-        Assert.True(Ride.distanceTime > 5f);
+        Finish();
+        Assert.True(Ride.distanceTime > checkpoint);
+        Assert.Contains("cup: cup_no", screen);
+        Assert.Equal(Secs(best), Label("UI/finish/points"));
+        LevelInfo level = ProductInfo.Instance.GetLevel("Norway000");
+        Assert.Equal(best, level.BestTime);
+        Assert.True(level.IsClearVictory);
+        Do("UI/finish Restart");
+        Do("wait 2");
+        Do("Checkpoint OnTriggerEnter");
         Do("Bike OnCollisionEnter");
         Do("UI/fail StartOver");
         Do("wait 0.5");
-        Assert.True(Ride.distanceTime < 1f && Shown("UI/game"));
+        Finish();
+        Assert.True(Ride.distanceTime < 1f);
+        Assert.Contains("cup: cup_on", screen);
     }
 
     [Fact]
     public void EighthCrashAgainstAShadowShowsTheInvite()
     {
         GSApp.TotalLaunches = 3;
-        ProductInfo.Instance.GetLevel("Norway000").OpponentScore = new ScoreInfo { userId = "x" };
         Play();
+        UI.CurrentLevel.OpponentScore = new ScoreInfo { userId = "x" };
         for (int i = 1; i < 8; i++)
         {
             Do("Bike OnCollisionEnter");
@@ -235,23 +267,6 @@ public class RideTests : GameTest
         Do("wait 0.5");
         Assert.False(Skillz.IsMatchInProgress());
         Assert.True(Shown("UI/menu"));
-    }
-
-    [Fact]
-    public void ASlowerUncleanFinishKeepsTheBestTimeAndTheClearFlag()
-    {
-        Play();
-        Do("FinishPoint OnTriggerEnter");
-        float best = Ride.distanceTime;
-        Do("UI/finish Restart");
-        Do("wait 1");
-        Ride.distanceClear = false;
-        Finish();
-        Assert.Contains("cup: cup_no", screen);
-        Assert.Equal(Secs(best), Label("UI/finish/points"));
-        LevelInfo level = ProductInfo.Instance.GetLevel("Norway000");
-        Assert.Equal(best, level.BestTime);
-        Assert.True(level.IsClearVictory);
     }
 
     [Fact]

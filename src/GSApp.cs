@@ -9,6 +9,10 @@ public static class GSApp
     public const string DefaultCharacter = "Shoes_8,Gloves_1,Helmet_8,Body_5,Legs_12";
     public const string DefaultBike = "Classic_Default";
     public const string CoolestBike = "Phantom";
+    /// <summary>
+    /// Coins paid the first time the player does a social task (login, like, invite, rate, subscribe).
+    /// </summary>
+    public const int TaskReward = 100;
 
     private static UserProfile userProfile;
 
@@ -73,37 +77,37 @@ public static class GSApp
     public static bool HasEverLoggedInFb
     {
         get { return getFlag("HasEverLoggedInFb"); }
-        set { setFlag("HasEverLoggedInFb", value); }
+        set { setTaskFlag("HasEverLoggedInFb", value); }
     }
 
     public static bool HasEverLoggedInGameNetwork
     {
         get { return getFlag("HasEverLoggedInGameNetwork"); }
-        set { setFlag("HasEverLoggedInGameNetwork", value); }
+        set { setTaskFlag("HasEverLoggedInGameNetwork", value); }
     }
 
     public static bool HasEverInvitedFriend
     {
         get { return getFlag("HasEverInvitedFriend"); }
-        set { setFlag("HasEverInvitedFriend", value); }
+        set { setTaskFlag("HasEverInvitedFriend", value); }
     }
 
     public static bool HasEverLiked
     {
         get { return getFlag("HasEverLiked"); }
-        set { setFlag("HasEverLiked", value); }
+        set { setTaskFlag("HasEverLiked", value); }
     }
 
     public static bool HasEverRated
     {
         get { return getFlag("HasEverRated"); }
-        set { setFlag("HasEverRated", value); }
+        set { setTaskFlag("HasEverRated", value); }
     }
 
     public static bool HasEverSubscribedYoutube
     {
         get { return getFlag("HasEverSubscribedYoutube"); }
-        set { setFlag("HasEverSubscribedYoutube", value); }
+        set { setTaskFlag("HasEverSubscribedYoutube", value); }
     }
 
     public static bool HasEverTutorialShow
@@ -203,5 +207,15 @@ public static class GSApp
     private static void setFlag(string key, bool value)
     {
         PlayerPrefs.SetInt(key, value ? 1 : 0);
+    }
+
+    private static void setTaskFlag(string key, bool value)
+    {
+        bool done = getFlag(key);
+        setFlag(key, value);
+        if (value && !done)
+        {
+            Moneys += TaskReward;
+        }
     }
 }

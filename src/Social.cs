@@ -97,6 +97,11 @@ public static class Social
         PlayGamesPlatform.ShowAchievementsUI();
     }
 
+    public static void ReportAchievement(string id)
+    {
+        PlayGamesPlatform.ReportProgress(id);
+    }
+
     public static void GetAvatar(string userId, UITexture avatar)
     {
         avatar.mainTexture = FB.GetPicture(userId);

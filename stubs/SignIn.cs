@@ -1,6 +1,8 @@
 // Stand-in for the Facebook and Play Games sign-in SDKs: a sign-in succeeds at once for the local player,
-// whose id is the setting PLAYER_ID (an environment variable, "local-player" when unset).
+// whose id is the setting PLAYER_ID (an environment variable, "local-player" when unset). Achievements
+// reported are kept in memory for this run.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public static class FB
@@ -46,6 +48,8 @@ public static class FB
 
 public static class PlayGamesPlatform
 {
+    private static List<string> reported = new List<string>();
+
     public static bool IsAuthenticated { get; private set; }
 
     public static void Authenticate(Action<bool> onResult)
@@ -54,8 +58,13 @@ public static class PlayGamesPlatform
         onResult(true);
     }
 
+    public static void ReportProgress(string achievementId)
+    {
+        reported.Add(achievementId);
+    }
+
     public static void ShowAchievementsUI()
     {
-        Debug.Log("Play Games: achievements");
+        Debug.Log("Play Games: achievements " + string.Join(", ", reported));
     }
 }

@@ -34,6 +34,7 @@ public abstract class GameTest : IDisposable
         Reset(typeof(Vellatix.Achievements), "isInitialized", false);
         Reset(typeof(Social.GameNetwork), "OnLoginSuccess", null);
         Reset(typeof(PlayGamesPlatform), "<IsAuthenticated>k__BackingField", false);
+        Reset(typeof(PlayGamesPlatform), "reported", new System.Collections.Generic.List<string>());
         Reset(typeof(Skillz), "matchRules", null);
         Reset(typeof(Server), "data", null);
         Reset(typeof(GSAd), "ids", null);

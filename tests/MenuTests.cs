@@ -38,19 +38,29 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void FacebookActionsSetTheirFlagsAndTheRewardMarkersGo()
+    public void SocialTasksSetTheirFlagsPayTheirRewardOnceAndTheMarkersGo()
     {
         Assert.True(Shown("UI/menu/facebookMoney"));
         Do("UI/menu FacebookLogin");
+        Assert.Equal("100", Label("UI/menu/moneys"));
         Do("UI/menu Like");
         Assert.Contains("OpenURL https://www.facebook.com/biketrialgame", screen);
+        Assert.Equal("200", Label("UI/menu/moneys"));
         Do("UI/menu Invite");
+        Assert.Equal("300", Label("UI/menu/moneys"));
         Assert.True(GSApp.HasEverLoggedInFb && GSApp.HasEverLiked && GSApp.HasEverInvitedFriend);
         Do("wait 0.5");
         Assert.False(Shown("UI/menu/facebookMoney"));
         Assert.False(Shown("UI/menu/facebookLikeMoney"));
         Assert.False(Shown("UI/menu/facebookInviteMoney"));
         Assert.True(Shown("UI/menu/gameNetworkMoney"));
+        Do("UI/menu GameNetworkLogin");
+        Assert.Equal("400", Label("UI/menu/moneys"));
+        foreach (string task in new[] { "FacebookLogin", "Like", "Invite", "GameNetworkLogin" })
+        {
+            Do("UI/menu " + task);
+        }
+        Assert.Equal("400", Label("UI/menu/moneys"));
     }
 
     [Fact]

@@ -314,14 +314,20 @@ public class RideTests : GameTest
     }
 
     [Fact]
-    public void LevelEndWhileLoggedInChecksTheLevelEndList()
+    public void AchievementsEarnedWhileLoggedInAreReportedToTheGameNetwork()
     {
         Do("UI/menu GameNetworkLogin");
-        Achievement first = Vellatix.Achievements.Instance.LevelEndList[0];
-        Assert.False(first.IsAchieve);
+        Do("UI/menu Like");
         Play();
-        Do("FinishPoint OnTriggerEnter");
-        Assert.True(first.IsAchieve);
+        Finish();
+        Do("UI/finish Exit");
+        Do("wait 0.5");
+        Do("UI/menu Upgrade");
+        Do("UI/customize/grid/0 OnClick");
+        Do("UI/customize Apply");
+        Do("UI/menu PlayServiceDrawer");
+        Do("UI/menu PlayServiceAchievements");
+        Assert.Contains("Play Games: achievements ach_first_finish, ach_new_helmet", screen);
     }
 
     [Fact]

@@ -173,6 +173,7 @@ namespace Vellatix
                 if (a.Check())
                 {
                     a.IsAchieve = true;
+                    Social.ReportAchievement(a.AndroidId);
                 }
             });
         }
@@ -184,6 +185,7 @@ namespace Vellatix
                 if (a.Check(number))
                 {
                     a.IsAchieve = true;
+                    Social.ReportAchievement(a.AndroidId);
                 }
             });
         }

@@ -30,10 +30,14 @@ public class ReachTopInLevelsAchievement : Achievement
     }
 
     /// <summary>
-    /// Only the place is compared here. The stored counter is not consulted.
+    /// Each level ended at the minimum place or better is counted; LevelsCount of them achieve it.
     /// </summary>
     public override Boolean Check(Int32 number)
     {
-        return number <= this.MinimumTopPlace;
+        if (number <= this.MinimumTopPlace)
+        {
+            CompletedLevelsCount++;
+        }
+        return CompletedLevelsCount >= this.LevelsCount;
     }
 }

@@ -28,6 +28,8 @@ public class SkillzDelegate : MonoBehaviour {
         if (matchRules == null)
         {
             Debug.Log("*********** got empty hashTable");
+            UI.instance.LoadMainMenu();
+            return;
         }
 
 
@@ -49,7 +51,7 @@ public class SkillzDelegate : MonoBehaviour {
      
         LevelInfo levelInfo = null;
         //get a random level depends on the difficulty
-        int randomIndex = Skillz.Random.Range(0, totalLevels-1);
+        int randomIndex = Skillz.Random.Range(0, totalLevels);
         Debug.Log("******* random index "+randomIndex);
         int levelIndex = 0;
         //range easy

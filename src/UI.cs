@@ -35,6 +35,7 @@ public class UI : MonoBehaviour {
     public UIPanel[] panels;
     public UIPanel initialPanel;
     private UIPanel currentPanel;
+    private int cameraMoves;
     public bool IsOnInitialScreen {
 	get { return currentPanel == initialPanel; }
     }
@@ -358,6 +359,7 @@ public class UI : MonoBehaviour {
     /// because Camera.main can change.
     /// </summary>
     private IEnumerator moveCamera(Transform target, float duration, IEnumerator prevTransition = null, Action callback = null) {
+        int move = ++cameraMoves;
         if (prevTransition != null) {
             yield return StartCoroutine(prevTransition);
         }
@@ -368,13 +370,16 @@ public class UI : MonoBehaviour {
         Quaternion startRotation = cameraTrans.rotation;
 
         // Uses scaled deltaTime, so the move stalls while the game is paused. The final position
-        // is set exactly after the loop.
-        while (time < duration) {
+        // is set exactly after the loop; a newer move stops this one.
+        while (time < duration && move == cameraMoves) {
             cameraTrans = Camera.main.transform;
             cameraTrans.position = Vector3.Lerp(startPosition, target.position, time / duration);
             cameraTrans.rotation = Quaternion.Lerp(startRotation, target.rotation, time / duration);
             time += Time.deltaTime;
             yield return new WaitForEndOfFrame();
+        }
+        if (move != cameraMoves) {
+            yield break;
         }
 
         cameraTrans = Camera.main.transform;

@@ -81,6 +81,7 @@ public class UIProfileSync : MonoBehaviour
                 UnityEngine.Debug.Log("Saving prtofile fail!");
             })
         );
+        InProgress = false;
     }
 
     private Stopwatch watch;

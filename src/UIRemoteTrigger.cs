@@ -24,7 +24,7 @@ public class UIRemoteTrigger : MonoBehaviour
 	{
 		while (true)
 		{
-			if (!target.activeInHierarchy)
+			while (!target.activeInHierarchy)
 				yield return null;
 
 			if (Input.GetMouseButtonUp(0))
@@ -32,8 +32,8 @@ public class UIRemoteTrigger : MonoBehaviour
 				handleInput(Input.mousePosition);
 			}
 			
-			// Only single touches count; touches are checked every frame, not just on release.
-			if (Input.touchCount == 1)
+			// Only single touches count, on release, as the mouse does.
+			if (Input.touchCount == 1 && Input.touches[0].phase == TouchPhase.Ended)
 			{
 				handleInput(Input.touches[0].position);
 			}

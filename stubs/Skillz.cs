@@ -52,11 +52,11 @@ public static class Skillz
         private static System.Random random = new System.Random();
 
         /// <summary>
-        /// An integer from min to max, both included, as the game's pools are indexed.
+        /// An integer from min to max, max excluded, as Unity's Random.Range for integers.
         /// </summary>
         public static int Range(int min, int max)
         {
-            return random.Next(min, max + 1);
+            return random.Next(min, max);
         }
     }
 }

@@ -47,8 +47,9 @@ public class AchievementTests : GameTest
         Assert.True(top.Check(10));
         Assert.False(top.Check(11));
         ReachTopInLevelsAchievement inLevels = Make<ReachTopInLevelsAchievement>(a => { a.LevelsCount = 2; a.MinimumTopPlace = 10; });
-        Assert.True(inLevels.Check(10));
+        Assert.False(inLevels.Check(10));
         Assert.False(inLevels.Check(11));
+        Assert.True(inLevels.Check(10));
     }
 
     [Fact]

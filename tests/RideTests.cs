@@ -233,8 +233,10 @@ public class RideTests : GameTest
     }
 
     [Fact]
-    public void SkillzMatchOfUnknownDifficultyGoesToMenu()
+    public void SkillzMatchWithoutRulesOrOfUnknownDifficultyGoesToMenu()
     {
+        Do("SkillzDelegate SkillzMatchStarted");
+        Assert.True(Shown("UI/menu"));
         Environment.SetEnvironmentVariable("SKILLZ_DIFFICULTY", "0");
         Do("UI/menu PlayMulti");
         Do("wait 0.5");
@@ -353,10 +355,10 @@ public class RideTests : GameTest
     }
 
     [Fact]
-    public void RemoteTriggerFiresOnTheTargetWhenItsColliderIsClicked()
+    public void RemoteTriggerFiresOnTheTargetOncePerClickOrTouchWhileTheTargetIsActive()
     {
         GameObject target = new GameObject("Target");
-        target.AddComponent<GSBonus>();
+        target.AddComponent<GAClick>().Label = "Remote";
         new GameObject("Other").AddComponent<Collider>().transform.position = new Vector3(20f, 3f, 10f);
         GameObject trigger = new GameObject("Trigger");
         trigger.SetActive(false);
@@ -364,15 +366,22 @@ public class RideTests : GameTest
         trigger.AddComponent<Collider>();
         UIRemoteTrigger remote = trigger.AddComponent<UIRemoteTrigger>();
         remote.target = target;
-        remote.fireMethod = "OnTriggerEnter";
+        remote.fireMethod = "OnClick";
         remote.cam = new GameObject("Cam").AddComponent<Camera>();
         trigger.SetActive(true);
         Host.Click(new Vector3(20f, 3f, 0f));
-        Do("wait 0.1");
-        Assert.True(target.activeSelf);
+        Assert.DoesNotContain("Remote", Do("wait 0.1"));
         Host.Click(new Vector3(5f, 3f, 0f));
-        Assert.True(target.activeSelf);
-        Do("wait 0.1");
-        Assert.False(target.activeSelf);
+        Assert.Single(Do("wait 0.1").Split("Remote")[1..]);
+        Input.touches = new[] { new Touch { position = new Vector2(5f, 3f), phase = TouchPhase.Stationary } };
+        Assert.DoesNotContain("Remote", Do("wait 0.1"));
+        Input.touches = new[] { new Touch { position = new Vector2(5f, 3f), phase = TouchPhase.Ended } };
+        Assert.Single(Do("wait 0.01").Split("Remote")[1..]);
+        Input.touches = new Touch[0];
+        target.SetActive(false);
+        Host.Click(new Vector3(5f, 3f, 0f));
+        Assert.DoesNotContain("no receiver", Do("wait 0.01"));
+        Host.Click(new Vector3(5f, 3f, 0f));
+        Assert.DoesNotContain("no receiver", Do("wait 0.01"));
     }
 }

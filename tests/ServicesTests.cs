@@ -77,6 +77,7 @@ public class ServicesTests : GameTest
         string saved = null;
         Server.LoadProfile(FB.UserId, FB.AccessToken, json => saved = json, null);
         Assert.Contains("\"scene\":\"Norway010\"", saved);
+        Assert.False(UIProfileSync.InProgress);
         Do("wait 1");
         Assert.True(Shown("UI/menu"));
     }

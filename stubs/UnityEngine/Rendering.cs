@@ -131,9 +131,18 @@ public static class Screen
     public static int sleepTimeout { get; set; }
 }
 
+public enum TouchPhase
+{
+    Began,
+    Stationary,
+    Ended
+}
+
 public struct Touch
 {
     public Vector2 position { get; set; }
+
+    public TouchPhase phase { get; set; }
 }
 
 public static class Input

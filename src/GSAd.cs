@@ -210,8 +210,8 @@ public static class GSAd{
         return type;
     }
 
-    private static void OnGetCallback(string[] ids2) {
-        ids = ids2;
+    private static void OnGetCallback(string[] receivedIds) {
+        ids = receivedIds;
 
         for (var i = 0; i < renderers.Count; i++) {
             var rend = renderers[i];

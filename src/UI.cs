@@ -223,12 +223,12 @@ public class UI : MonoBehaviour {
     }
 
     public void ShowPanelNow(UIPanel panel) {
-        UICameraRotator stylRot = null;
+        UICameraRotator oldRotator = null;
 
         // The old panel's rotator is kept so the camera first rotates back to its initial view
         // before moving to the new frame.
         if (currentPanel) {
-            stylRot = currentPanel.GetComponent<UICameraRotator>();
+            oldRotator = currentPanel.GetComponent<UICameraRotator>();
             // OnClose goes to the old panel before currentPanel changes; receivers are optional.
             currentPanel.SendMessage("OnClose", SendMessageOptions.DontRequireReceiver);
         }
@@ -240,13 +240,13 @@ public class UI : MonoBehaviour {
         // elsewhere the camera is left where it is.
         if (frame && Application.loadedLevelName == ProductInfo.Instance.mainScene) {
             UICameraRotator rotator = currentPanel.GetComponent<UICameraRotator>();
-            if (stylRot) {
+            if (oldRotator) {
                 if (rotator) {
                     // Order: old rotator resets, camera moves to the frame, then the new rotator
                     // initializes at the final position.
-                    StartCoroutine(moveCamera(frame.cameraPos, frame.duration, stylRot.C_RotateToInitial(), new Action(rotator.Initialize)));
+                    StartCoroutine(moveCamera(frame.cameraPos, frame.duration, oldRotator.C_RotateToInitial(), new Action(rotator.Initialize)));
                 } else {
-                    StartCoroutine(moveCamera(frame.cameraPos, frame.duration, stylRot.C_RotateToInitial(), null));
+                    StartCoroutine(moveCamera(frame.cameraPos, frame.duration, oldRotator.C_RotateToInitial(), null));
                 }
             } else {
                 if (rotator) {
@@ -573,9 +573,9 @@ public class UI : MonoBehaviour {
                 } else if (GSApp.Moneys < unlockPrice) {
                     // Asks to buy coins when the balance is below the price. The analytics event
                     // is logged for either answer.
-                    instance.Quest(Localizator.Get(LocalizatorStrings.GetMoreCoins), string.Format(Localizator.Get(LocalizatorStrings.UnlockMoreCoinsRequest), unlockPrice), delegate(bool res2) {
+                    instance.Quest(Localizator.Get(LocalizatorStrings.GetMoreCoins), string.Format(Localizator.Get(LocalizatorStrings.UnlockMoreCoinsRequest), unlockPrice), delegate(bool res) {
                         GALocal.FlurryEvent("Need more coins pop up", "level");
-                        if (res2) {
+                        if (res) {
                             GALocal.setIAPLocation(GALocal.Shops.ChooseLevelNoFunds);
                             instance.GetMoreCoins();
                         }

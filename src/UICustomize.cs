@@ -258,13 +258,13 @@ public class UICustomize : MonoBehaviour
             {
                 continue;
             }
-            GSRiderPart p2 = part.GetUIPart();
-            if (!p2.IsBought)
+            GSRiderPart uiPart = part.GetUIPart();
+            if (!uiPart.IsBought)
             {
-                Debug.Log("calculateSum " + p2.name);
+                Debug.Log("calculateSum " + uiPart.name);
                 // The price comes from the UI copy of the part, not from the part worn on the
                 // character.
-                sum += p2.price;
+                sum += uiPart.price;
             }
         }
 
@@ -294,12 +294,12 @@ public class UICustomize : MonoBehaviour
                 if (!part.IsBought)
                 {
                     addedItems.Add(part.gameObject.name );
-                    GSRiderPart p = part.GetUIPart();
-                    GALocal.CustomizeUpgradeCount(p.name, p.price);
+                    GSRiderPart uiPart = part.GetUIPart();
+                    GALocal.CustomizeUpgradeCount(uiPart.name, uiPart.price);
 
-                    GALocal.FlurryEvent("Coins spent", p.name);
+                    GALocal.FlurryEvent("Coins spent", uiPart.name);
 
-                    cost += p.price;
+                    cost += uiPart.price;
                 }
 
                 // Every worn part is marked bought, including ones that already were.

@@ -98,22 +98,22 @@ public class UIFreeShop : MonoBehaviour
     {
         int sum = 0;
 
-        bool hasAndIsFacebook = Social.IsLoggedIn;
-        bool hasConnectFB = !hasAndIsFacebook && !GSApp.HasEverLoggedInFb;
+        bool isFacebookLoggedIn = Social.IsLoggedIn;
+        bool hasConnectFB = !isFacebookLoggedIn && !GSApp.HasEverLoggedInFb;
         facebookConnect.SetActive(hasConnectFB);
         if (hasConnectFB)
         {
             sum++;
         }
 
-        var hasInvite = hasAndIsFacebook && !GSApp.HasEverInvitedFriend;
+        var hasInvite = isFacebookLoggedIn && !GSApp.HasEverInvitedFriend;
         facebookInviteFriend.SetActive(hasInvite);
         if (hasInvite)
         {
             sum++;
         }
 
-        var isLike = hasAndIsFacebook && !GSApp.HasEverLiked;
+        var isLike = isFacebookLoggedIn && !GSApp.HasEverLiked;
         facebookLike.SetActive(isLike);
         if (isLike)
         {

@@ -17,9 +17,9 @@ public static class Const
     public const string Control = "Control";
 
     public const int Gui = 30;
-    public const int GuiMask = 1 << 30;
+    public const int GuiMask = 1 << Gui;
 
-    public const int LandMask = 1 << 10;
+    public const int LandMask = 1 << Land;
 
     public const string StarOn = "star_yes";
     public const string StarOff = "star_no";

@@ -147,9 +147,9 @@ public class UIFinish : MonoBehaviour {
 
         foreach (UISlicedSprite star in stars)
         {
-            star.spriteName = "star_no";
+            star.spriteName = Const.StarOff;
         }
-        cup.spriteName = "cup_no";
+        cup.spriteName = Const.CupOff;
         yield return StartCoroutine(animateState());
         yield return StartCoroutine(animateStars());
 
@@ -203,37 +203,37 @@ public class UIFinish : MonoBehaviour {
     {
         if (GSRideController.instance.distanceBonus.IsSet(GSBonusPositions.First))
         {
-            stars[0].spriteName = "star_yes";
+            stars[0].spriteName = Const.StarOn;
             yield return new WaitForSeconds(0.33f);
         }
         else
         {
-            stars[0].spriteName = "star_no";
+            stars[0].spriteName = Const.StarOff;
         }
 
         if (GSRideController.instance.distanceBonus.IsSet(GSBonusPositions.Second))
         {
-            stars[1].spriteName = "star_yes";     
+            stars[1].spriteName = Const.StarOn;     
             yield return new WaitForSeconds(0.33f);
         }
         else
         {
-            stars[1].spriteName = "star_no";
+            stars[1].spriteName = Const.StarOff;
         }
 
         if (GSRideController.instance.distanceBonus.IsSet(GSBonusPositions.Third))
         {
-            stars[2].spriteName = "star_yes";
+            stars[2].spriteName = Const.StarOn;
             yield return new WaitForSeconds(0.33f);
         }
         else
         {
-            stars[2].spriteName = "star_no";
+            stars[2].spriteName = Const.StarOff;
         }
 
         if (GSRideController.instance.distanceClear)
         {
-            cup.spriteName = "cup_on";
+            cup.spriteName = Const.CupOn;
             yield return new WaitForSeconds(0.33f);
         }
     }

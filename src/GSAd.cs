@@ -121,7 +121,7 @@ public static class GSAd{
             {
                 // Each billboard gets an id picked at random, so the same scene can show different
                 // ads.
-                string adsUrl = "http://ads-api.example" + _imageUrl+ArrayUtils.RandomItem<string>(ids).ToString();
+                string adsUrl = "http://ads-api.example" + _imageUrl+ArrayUtils.RandomItem(ids);
 
                 rend.material= getSourceMaterial() ;
 
@@ -216,7 +216,7 @@ public static class GSAd{
         for (var i = 0; i < renderers.Count; i++) {
             var rend = renderers[i];
             if (rend) {
-                string adsUrl = "http://ads-api.example" + _imageUrl+ArrayUtils.RandomItem<string>(ids).ToString();
+                string adsUrl = "http://ads-api.example" + _imageUrl+ArrayUtils.RandomItem(ids);
 
                 Server.GetMaterial(rend, adsUrl, true);
             }

@@ -53,7 +53,6 @@ public class SkillzDelegate : MonoBehaviour {
         //get a random level depends on the difficulty
         int randomIndex = Skillz.Random.Range(0, totalLevels);
         Debug.Log("******* random index "+randomIndex);
-        int levelIndex = 0;
         //range easy
         if (diff > 0 && diff <= 4)
         {

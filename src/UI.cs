@@ -244,13 +244,13 @@ public class UI : MonoBehaviour {
                 if (rotator) {
                     // Order: old rotator resets, camera moves to the frame, then the new rotator
                     // initializes at the final position.
-                    StartCoroutine(moveCamera(frame.cameraPos, frame.duration, oldRotator.C_RotateToInitial(), new Action(rotator.Initialize)));
+                    StartCoroutine(moveCamera(frame.cameraPos, frame.duration, oldRotator.C_RotateToInitial(), rotator.Initialize));
                 } else {
                     StartCoroutine(moveCamera(frame.cameraPos, frame.duration, oldRotator.C_RotateToInitial(), null));
                 }
             } else {
                 if (rotator) {
-                    StartCoroutine(moveCamera(frame.cameraPos, frame.duration, null, new Action(rotator.Initialize)));
+                    StartCoroutine(moveCamera(frame.cameraPos, frame.duration, null, rotator.Initialize));
                 } else {
                     StartCoroutine(moveCamera(frame.cameraPos, frame.duration, null, null));
                 }
